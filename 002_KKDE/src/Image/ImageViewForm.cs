@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using WeifenLuo.WinFormsUI;
+using WeifenLuo.WinFormsUI.Docking;
 using System.IO;
 using KKDE.Main;
 
@@ -10,7 +10,7 @@ namespace KKDE.Image
 	/// <summary>
 	/// イメージプレビューウィンドウ
 	/// </summary>
-	public class ImageViewForm : WeifenLuo.WinFormsUI.DockContent
+	public class ImageViewForm : WeifenLuo.WinFormsUI.Docking.DockContent
 	{
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.ToolBarButton toolBarNextImage;
@@ -206,11 +206,11 @@ namespace KKDE.Image
 			this.Controls.Add(this.basePanel);
 			this.Controls.Add(this.imageInfoStatusBar);
 			this.Controls.Add(this.toolBar);
-			this.DockableAreas = WeifenLuo.WinFormsUI.DockAreas.Float | WeifenLuo.WinFormsUI.DockAreas.DockLeft | WeifenLuo.WinFormsUI.DockAreas.DockRight | WeifenLuo.WinFormsUI.DockAreas.DockTop | WeifenLuo.WinFormsUI.DockAreas.DockBottom;
+			this.DockAreas = WeifenLuo.WinFormsUI.Docking.DockAreas.Float | WeifenLuo.WinFormsUI.Docking.DockAreas.DockLeft | WeifenLuo.WinFormsUI.Docking.DockAreas.DockRight | WeifenLuo.WinFormsUI.Docking.DockAreas.DockTop | WeifenLuo.WinFormsUI.Docking.DockAreas.DockBottom;
 			this.HideOnClose = true;
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.Name = "ImageViewForm";
-			this.ShowHint = WeifenLuo.WinFormsUI.DockState.DockLeft;
+			this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.DockLeft;
 			this.Text = "イメージプレビュー";
 			this.ResumeLayout(false);
 

@@ -497,7 +497,7 @@ namespace KKDE.Editor.TJS {
                                     }
                                     reader.UnGet();
                                 }
-			                    return new TjsTokenState((int)Token.SPAND,"||",line);
+			                    return new TjsTokenState((int)Token.SPOR,"||",line);
                             case '=' :
 		                        return new TjsTokenState((int)Token.OR_EQUAL,"|=",line);
 		                }
