@@ -1,0 +1,25 @@
+using System;
+using System.IO;
+using KKDE.Main;
+
+namespace KKDE.Tests
+{
+	/// <summary>
+	/// KKDE.exe と同じく、出力フォルダ（設定と plugin のあるところ）から設定を読み込んだ状態にします。
+	/// </summary>
+	static class TestEnv
+	{
+		static TestEnv()
+		{
+			Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+			Global.KKDEOption = KKDEOption.Load(KKDEOption.FILE_NAME);
+		}
+
+		public static string NewFolder()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "kkdetest" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			return dir;
+		}
+	}
+}
