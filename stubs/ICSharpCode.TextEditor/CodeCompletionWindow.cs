@@ -107,5 +107,14 @@ namespace ICSharpCode.TextEditor.Gui.CompletionWindow
 		{
 			InsertSelectedItem();
 		}
+
+		/// <summary>
+		/// 閉じたらキー入力をテキストエリアへ戻します。
+		/// </summary>
+		protected override void OnClosed(System.EventArgs e)
+		{
+			base.OnClosed(e);
+			textArea.Focus();
+		}
 	}
 }

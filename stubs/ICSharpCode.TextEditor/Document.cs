@@ -18,7 +18,12 @@ namespace ICSharpCode.TextEditor.Document
 		public string TextContent
 		{
 			get { return box.Text; }
-			set { box.Text = value; }
+			set
+			{
+				box.Text = value;
+				// テキストボックスがフォーカスを得たときに全体を選択しないよう、キャレットを先頭に置く
+				box.Select(0, 0);
+			}
 		}
 
 		/// <summary>

@@ -47,6 +47,8 @@ namespace ICSharpCode.TextEditor
 			AcceptsTab = true;
 			ScrollBars = ScrollBars.Both;
 			WordWrap = false;
+			// フォーカスがなくても選択を表示する
+			HideSelection = false;
 			caret = new Caret(this);
 			document = new DefaultDocument(this);
 		}

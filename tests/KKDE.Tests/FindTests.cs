@@ -1,5 +1,9 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
 using KKDE.Editor;
 using KKDE.Find;
+using KKDE.Main;
 using Xunit;
 
 namespace KKDE.Tests
@@ -20,26 +24,62 @@ namespace KKDE.Tests
 		}
 
 		[Fact]
-		public void SearchReportsHitsAndMissesThroughFound()
+		public void FindWindowSelectsEachHitInTheEditorAndReportsAMiss()
 		{
-			EditorFind find = new EditorFind();
-			FindEventArgs last = null;
-			find.Found += delegate(object sender, FindEventArgs e) { last = e; };
-			FindOption option = Option("abc", false, true, FindDirection.Down, 0);
+			string path = Path.Combine(TestEnv.NewFolder(), "scene.ks");
+			File.WriteAllText(path, text);
+			MainForm form = new MainForm();
+			form.Show();
+			form.OpenFile(path);
+			TextBox textArea = ((TextEditorEx)form.Controls[0]).ActiveTextArea;
+			// 編集 → 検索...
+			form.Menu.MenuItems[1].MenuItems[0].PerformClick();
+			FindForm find = null;
+			foreach(Form open in Application.OpenForms)
+				if(open is FindForm)
+					find = (FindForm)open;
+			find.Controls[0].Text = "abc";
+			((CheckBox)find.Controls[2]).Checked = true;
 
-			find.Search(text, option);
-			Assert.True(last.Found);
-			Assert.Equal(4, last.Pos);
-			Assert.Equal(7, option.StartPos);
-			find.Search(text, option);
-			Assert.Equal(12, last.Pos);
-			find.Search(text, option);
-			Assert.False(last.Found);
-			Assert.Equal(-1, last.Pos);
-			Assert.Equal(-1, option.StartPos);
+			find.AcceptButton.PerformClick();
+			Assert.Equal(4, textArea.SelectionStart);
+			Assert.Equal(3, textArea.SelectionLength);
+			find.AcceptButton.PerformClick();
+			Assert.Equal(12, textArea.SelectionStart);
 
-			Assert.Equal(8, find.SearchPos(text, Option("x.z", true, true, FindDirection.Down, 0)));
-			Assert.Equal(-1, find.SearchPos(text, Option("q", true, true, FindDirection.Down, 0)));
+			// 見つからなければ警告のメッセージボックスを出し、選択はそのまま
+			string boxTitle = null;
+			Timer timer = new Timer();
+			timer.Tick += delegate(object sender, EventArgs e)
+			{
+				foreach(Form open in Application.OpenForms)
+					if(open.Modal)
+					{
+						boxTitle = open.Text;
+						open.Close();
+						break;
+					}
+			};
+			timer.Start();
+			find.AcceptButton.PerformClick();
+			timer.Stop();
+			Assert.Equal("警告", boxTitle);
+			Assert.Equal(12, textArea.SelectionStart);
+
+			((CheckBox)find.Controls[2]).Checked = false;
+			((RadioButton)find.Controls[3]).Checked = true;
+			find.AcceptButton.PerformClick();
+			Assert.Equal(4, textArea.SelectionStart);
+			find.AcceptButton.PerformClick();
+			Assert.Equal(0, textArea.SelectionStart);
+
+			find.Controls[0].Text = "X.Z";
+			((CheckBox)find.Controls[1]).Checked = true;
+			((RadioButton)find.Controls[4]).Checked = true;
+			find.AcceptButton.PerformClick();
+			Assert.Equal(8, textArea.SelectionStart);
+			find.Close();
+			form.Close();
 		}
 
 		[Fact]

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using KKDE.Editor;
+using KKDE.Find;
 using KKDE.Image;
 
 namespace KKDE.Main
@@ -14,6 +15,7 @@ namespace KKDE.Main
 	{
 		private TextEditorEx editor;
 		private ImageViewForm imageView = null;
+		private FindForm findForm = null;
 
 		public MainForm()
 		{
@@ -23,7 +25,9 @@ namespace KKDE.Main
 
 			MenuItem openItem = new MenuItem("開く(&O)...", new EventHandler(openItem_Click));
 			MenuItem exitItem = new MenuItem("終了(&X)", new EventHandler(exitItem_Click));
-			Menu = new MainMenu(new MenuItem[] { new MenuItem("ファイル(&F)", new MenuItem[] { openItem, exitItem }) });
+			MenuItem findItem = new MenuItem("検索(&F)...", new EventHandler(findItem_Click));
+			Menu = new MainMenu(new MenuItem[] { new MenuItem("ファイル(&F)", new MenuItem[] { openItem, exitItem }),
+				new MenuItem("編集(&E)", new MenuItem[] { findItem }) });
 			ClientSize = new Size(640, 480);
 			Text = "KKDE";
 		}
@@ -53,6 +57,17 @@ namespace KKDE.Main
 			OpenFileDialog dialog = new OpenFileDialog();
 			if(dialog.ShowDialog(this) == DialogResult.OK)
 				OpenFile(dialog.FileName);
+		}
+
+		/// <summary>
+		/// エディタの検索ウィンドウを表示します。
+		/// </summary>
+		private void findItem_Click(object sender, EventArgs e)
+		{
+			if(findForm == null)
+				findForm = new FindForm(editor);
+			findForm.Show();
+			findForm.Activate();
 		}
 
 		private void exitItem_Click(object sender, EventArgs e)
