@@ -55,7 +55,7 @@ namespace NgenExec
             // フォルダ内部のファイルを順次実行
             foreach (string file in files)
             {
-                ext = Path.GetExtension(file);
+                ext = Path.GetExtension(file).ToLower();
                 // ファイルが実行可能ファイル、または、DLLのみを実行
                 if (ext == ".exe" || ext == ".dll")
                 {
@@ -84,10 +84,12 @@ namespace NgenExec
             // Waiting makes the old cache removal finish before the new image is built, so the two
             // ngen runs never overlap.
             ngenDel.WaitForExit();
+            ngenDel.Close();
 
             Console.WriteLine("{0}のキャッシュを新しく作成します。。。", fileName);
             Process ngen = Process.Start(ngenPath, string.Format("\"{0}\"", fileName));
             ngen.WaitForExit();
+            ngen.Close();
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Windows.Forms;
 using KKDE.Editor;
@@ -48,22 +47,7 @@ namespace KKDE.Tests
 			Assert.Equal(12, textArea.SelectionStart);
 
 			// 見つからなければ警告のメッセージボックスを出し、選択はそのまま
-			string boxTitle = null;
-			Timer timer = new Timer();
-			timer.Tick += delegate(object sender, EventArgs e)
-			{
-				foreach(Form open in Application.OpenForms)
-					if(open.Modal)
-					{
-						boxTitle = open.Text;
-						open.Close();
-						break;
-					}
-			};
-			timer.Start();
-			find.AcceptButton.PerformClick();
-			timer.Stop();
-			Assert.Equal("警告", boxTitle);
+			Assert.Equal("警告", TestEnv.CloseModal(delegate { find.AcceptButton.PerformClick(); }));
 			Assert.Equal(12, textArea.SelectionStart);
 
 			((CheckBox)find.Controls[2]).Checked = false;
@@ -93,6 +77,10 @@ namespace KKDE.Tests
 				Assert.Equal(12, option.StartPos);
 				Assert.Equal(4, find.SearchPos(text, option));
 				Assert.Equal(-1, find.SearchPos(text, option));
+				// 一文字でも同じ所にとどまらない
+				option = Option("c", isRegex, true, FindDirection.Up, text.Length);
+				Assert.Equal(14, find.SearchPos(text, option));
+				Assert.Equal(6, find.SearchPos(text, option));
 			}
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 using KKDE.Main;
 
 namespace KKDE.Tests
@@ -20,6 +21,27 @@ namespace KKDE.Tests
 			string dir = Path.Combine(Path.GetTempPath(), "kkdetest" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			return dir;
+		}
+
+		/// <summary>action の間に開いたモーダルのウィンドウ（メッセージボックスなど）を閉じ、その題を返します。</summary>
+		public static string CloseModal(MethodInvoker action)
+		{
+			string title = null;
+			Timer timer = new Timer();
+			timer.Tick += delegate(object sender, EventArgs e)
+			{
+				foreach(Form open in Application.OpenForms)
+					if(open.Modal)
+					{
+						title = open.Text;
+						open.Close();
+						break;
+					}
+			};
+			timer.Start();
+			action();
+			timer.Stop();
+			return title;
 		}
 	}
 }

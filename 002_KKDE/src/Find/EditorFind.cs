@@ -173,14 +173,14 @@ namespace KKDE.Find
 				if (option.Direction == FindDirection.Down)
 					retPos = text.IndexOf(option.FindText, option.StartPos);
 				else if (option.Direction == FindDirection.Up)
-					retPos = text.LastIndexOf(option.FindText, option.StartPos);
+					retPos = text.Substring(0, option.StartPos).LastIndexOf(option.FindText);
 			}
 			else //大文字、小文字を無視する場合は一旦両方とも大文字にしている（確かに美しくはないが・・・）
 			{
 				if (option.Direction == FindDirection.Down)
 					retPos = text.ToUpper().IndexOf(option.FindText.ToUpper(), option.StartPos);
 				else if (option.Direction == FindDirection.Up)
-					retPos = text.ToUpper().LastIndexOf(option.FindText.ToUpper(), option.StartPos);
+					retPos = text.Substring(0, option.StartPos).ToUpper().LastIndexOf(option.FindText.ToUpper());
 
 			}
 			return retPos;

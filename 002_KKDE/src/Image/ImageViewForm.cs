@@ -327,6 +327,7 @@ namespace KKDE.Image
 			// ShowDialog blocks until the version window is closed.
 			SpiVersionForm sv = new SpiVersionForm(picPanel);
 			sv.ShowDialog();
+			sv.Dispose();
 		}
 		#endregion
 	}

@@ -198,6 +198,18 @@ namespace KKDE.Image
 			}
 		}
 
+		/// <summary>
+		/// 使用されているリソースに後処理を実行します。壁紙のファイルもここで閉じます。
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if(disposing)
+			{
+				picBox.BackgroundImage.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
 		#endregion
 
 		#region LoadImage
@@ -230,9 +242,9 @@ namespace KKDE.Image
 					break;
 					// SPIで対応する拡張子
 				default:
-					// Throws if plugin discovery failed in the constructor, since spiLib then
-					// stays null.
-					if( spiLib.IsSupportExt("*" + ext ) == true )
+					// Plugin discovery failed in the constructor when spiLib is null, so no plugin
+					// format is supported then.
+					if( spiLib != null && spiLib.IsSupportExt("*" + ext ) == true )
 					{
 						// 初期化
 						this.initImage();
@@ -246,7 +258,8 @@ namespace KKDE.Image
 						catch( SpiException sse )
 						{
 							// On a decode failure the previous image is already disposed, so the
-							// panel is left empty with fileName cleared.
+							// panel is left empty, with the failed file as the position for next/previous.
+							this.setFileNameList(fileName);
 							MessageBox.Show(sse.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 						}
 					}
@@ -291,7 +304,7 @@ namespace KKDE.Image
 							fileList.Add( files[i] );
 							break;
 						default:
-							if( spiLib.IsSupportExt("*" + ext ) == true )
+							if( spiLib != null && spiLib.IsSupportExt("*" + ext ) == true )
 							{
 								fileList.Add( files[i] );
 							}
@@ -628,7 +641,7 @@ namespace KKDE.Image
 
 			strBuf += "TLGプラグイン：\r\n";
 			
-			if( spiLib.IsSupportExt(strTlg) )
+			if( spiLib != null && spiLib.IsSupportExt(strTlg) )
 			{
 				strBuf += spiLib.GetPluginInfo(strTlg,3) + "\r\n";
 				strBuf += spiLib.GetPluginInfo(strTlg,1) + "\r\n";
@@ -641,7 +654,7 @@ namespace KKDE.Image
 			strBuf += "\r\n";
 			strBuf += "ERIプラグイン：\r\n";
 		
-			if( spiLib.IsSupportExt(strEri) )
+			if( spiLib != null && spiLib.IsSupportExt(strEri) )
 			{
 				strBuf += spiLib.GetPluginInfo(strEri,3) + "\r\n";
 				strBuf += spiLib.GetPluginInfo(strEri,1) + "\r\n";

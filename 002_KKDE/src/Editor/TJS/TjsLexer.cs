@@ -640,6 +640,7 @@ namespace KKDE.Editor.TJS {
                                 }
                                 reader.UnGet();
                             }
+                            reader.UnGet();
                         } else {
                             reader.UnGet();
                         }
