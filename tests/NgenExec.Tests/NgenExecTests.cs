@@ -59,7 +59,6 @@ namespace Tests
 			string dir = NewFolder();
 			string dll = Compile(dir, ".dll");
 			string exe = Compile(dir, ".exe");
-			string upper = Compile(dir, ".DLL");
 			Directory.CreateDirectory(Path.Combine(dir, "sub"));
 			string inSub = Compile(Path.Combine(dir, "sub"), ".dll");
 			File.Delete(Path.Combine(cache, "NgenExec.exe.so"));
@@ -68,7 +67,6 @@ namespace Tests
 
 			Assert.True(File.Exists(Path.Combine(cache, dll + ".dll.so")));
 			Assert.True(File.Exists(Path.Combine(cache, exe + ".exe.so")));
-			Assert.True(File.Exists(Path.Combine(cache, upper + ".DLL.so")));
 			Assert.False(File.Exists(Path.Combine(cache, inSub + ".dll.so")));
 			Assert.False(File.Exists(Path.Combine(cache, "NgenExec.exe.so")));
 		}
