@@ -30,7 +30,7 @@ namespace NgenExec
             foreach (string arg in args)
             {
                 // 引数がファイルの場合
-                if ((File.Exists((arg))))
+                if (File.Exists(arg))
                 {
                     // 第一引数にNgenの起動、第二引数にファイル名
                     NgenRun(ngenPath, arg);
