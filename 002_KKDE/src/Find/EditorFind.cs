@@ -77,9 +77,7 @@ namespace KKDE.Find
 		{
 			this.option = option;
 			this.text = text;
-			int findPos = -1;
-			findPos = searchPos();
-			return findPos;
+			return searchPos();
 		}
 
 		private int searchPos()
