@@ -252,7 +252,7 @@ namespace KKDE.Image
 						try
 						{
 							// 読み込み
-							picBox.Image = (Bitmap)spiLib.GetPicture( fileName );
+							picBox.Image = spiLib.GetPicture( fileName );
 							this.setFileNameList(fileName);					
 						} 
 						catch( SpiException sse )

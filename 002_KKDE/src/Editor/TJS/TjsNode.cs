@@ -46,7 +46,7 @@ namespace KKDE.Editor.TJS
 			/// own indexer does.
 			/// </summary>
 			public TjsNode this[int index]{
-					get{ return (TjsNode)Nodes[index]; }
+					get{ return Nodes[index]; }
 					set{ Nodes[index] = value; }				
 			}
 
