@@ -671,7 +671,7 @@ namespace KKDE.Image
 		/// </summary>
 		/// <param name="ext">拡張子</param>
 		/// <returns>成功：true　失敗：false</returns>
-		public bool ShowSipConfigDlg(string ext)
+		public bool ShowSpiConfigDlg(string ext)
 		{
 			// Returns the plugin's own result; the last argument is passed straight through to the
 			// plugin.
