@@ -11,12 +11,12 @@ namespace KKDE.Tests
 	{
 		const string text = "Abc abc xyz abc";
 
-		static FindOption Option(string findText, bool isRegex, bool ignoreCase, FindDirection direction, int startPos)
+		static FindOption Option(string findText, bool isRegex, bool matchCase, FindDirection direction, int startPos)
 		{
 			FindOption option = new FindOption();
 			option.FindText = findText;
 			option.IsRegex = isRegex;
-			option.IgnoreCase = ignoreCase;
+			option.MatchCase = matchCase;
 			option.Direction = direction;
 			option.StartPos = startPos;
 			return option;
@@ -90,7 +90,7 @@ namespace KKDE.Tests
 			EditorFind find = new EditorFind();
 			foreach(bool isRegex in new bool[] { false, true })
 			{
-				// IgnoreCase が true なら大文字小文字を区別する
+				// MatchCase が true なら大文字小文字を区別する
 				Assert.Equal(4, find.SearchPos(text, Option("abc", isRegex, true, FindDirection.Down, 0)));
 				Assert.Equal(0, find.SearchPos(text, Option("abc", isRegex, false, FindDirection.Down, 0)));
 				Assert.Equal(-1, find.SearchPos(text, Option("ABC", isRegex, true, FindDirection.Down, 0)));

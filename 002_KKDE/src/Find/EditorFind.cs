@@ -135,13 +135,13 @@ namespace KKDE.Find
 		}
 
 		/// <summary>
-		/// A true IgnoreCase gives a case-sensitive match here and false adds
+		/// A true MatchCase gives a case-sensitive match here and false adds
 		/// RegexOptions.IgnoreCase; the string search follows the same rule, so both modes agree.
 		/// </summary>
 		private RegexOptions getRegexOptions()
 		{
 			RegexOptions opt = RegexOptions.Multiline;
-			if (option.IgnoreCase)
+			if (option.MatchCase)
 			{
 				if (option.Direction == FindDirection.Down)
 					opt = RegexOptions.Multiline;
@@ -160,13 +160,13 @@ namespace KKDE.Find
 		}
 
 		/// <summary>
-		/// When IgnoreCase is false both strings are upper-cased, so a search for "abc" also finds
+		/// When MatchCase is false both strings are upper-cased, so a search for "abc" also finds
 		/// "ABC".
 		/// </summary>
 		private int getSearchResultString()
 		{
 			int retPos = -1;
-			if (option.IgnoreCase)
+			if (option.MatchCase)
 			{
 				if (option.Direction == FindDirection.Down)
 					retPos = text.IndexOf(option.FindText, option.StartPos);

@@ -64,7 +64,7 @@ namespace KKDE.Find
 			FindOption option = new FindOption();
 			option.FindText = findText.Text;
 			option.IsRegex = regexCheck.Checked;
-			option.IgnoreCase = caseCheck.Checked;
+			option.MatchCase = caseCheck.Checked;
 			option.StartPos = textArea.SelectionStart + textArea.SelectionLength;
 			if(upRadio.Checked)
 			{

@@ -49,11 +49,11 @@ namespace KKDE.Find
 		}
 
 		// 大文字小文字を区別するかどうか
-		private bool ignoreCase = true;
-		public bool IgnoreCase
+		private bool matchCase = true;
+		public bool MatchCase
 		{
-			set { ignoreCase = value; }
-			get { return ignoreCase; }
+			set { matchCase = value; }
+			get { return matchCase; }
 		}
 	}
 }

@@ -55,11 +55,11 @@ namespace KKDE.Find
 		}
         
 		// 大文字小文字を区別するかどうか
-		private bool ignoreCase = true;
-		public bool IgnoreCase
+		private bool matchCase = true;
+		public bool MatchCase
 		{
-			set { ignoreCase = value; }
-			get { return ignoreCase; }
+			set { matchCase = value; }
+			get { return matchCase; }
 		}
 
 		// ファイルフィルタ分割文字
@@ -85,14 +85,14 @@ namespace KKDE.Find
 		}
 
 		public GrepOption(string text, string folderName, string fileFilter, bool checkSubFolder, 
-			bool useRegex, bool ignoreCase)
+			bool useRegex, bool matchCase)
 		{
 			this.text = text;
 			this.folderName = folderName;
 			this.fileFilter = fileFilter;
 			this.checkSubFolder = checkSubFolder;
 			this.useRegex = useRegex;
-			this.ignoreCase = ignoreCase;
+			this.matchCase = matchCase;
 		}
 
 		/// <summary>
