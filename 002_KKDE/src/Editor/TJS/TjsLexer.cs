@@ -201,9 +201,9 @@ namespace KKDE.Editor.TJS {
 
         TjsTokenState ReadString(char sep) {
 			char ch = '\0';
-			bool Cat = false;
+			bool closed = false;
 
-			while(!reader.Eos() && !Cat) {
+			while(!reader.Eos() && !closed) {
 				ch = reader.GetNext();
 				if(ch == sep) {
 					while(!reader.Eos()) {
@@ -215,11 +215,11 @@ namespace KKDE.Editor.TJS {
 							continue;
 						} else {
 							if(ch == sep) {
-								Cat = false;
+								closed = false;
 								break;
 							} else {
 								reader.UnGet();
-								Cat = true;
+								closed = true;
 								break;
 							}
 						}
